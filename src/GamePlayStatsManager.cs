@@ -26,11 +26,11 @@ public class GamePlayStatsManager : MonoBehaviour
 
     public IEnumerator AddCash(int amount)
     {
-        // Steps of 10 every 0.08 s; an amount not divisible by 10 overshoots to the next multiple.
+        // Steps of 10 every 0.08 s; the last step adds only what is left.
         for (int i = 0; i < amount; i += 10)
         {
             yield return new WaitForSeconds(0.08f);
-            cashText.text = (int.Parse(cashText.text)+10).ToString();
+            cashText.text = (int.Parse(cashText.text)+Mathf.Min(10, amount - i)).ToString();
             source.PlayOneShot(coins[Random.Range(0, coins.Length)]);
         }
     }

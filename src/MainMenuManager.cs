@@ -123,6 +123,7 @@ public class MainMenuManager : MonoBehaviour
 
         GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "Main Menu");
         SetMMIconAdStatus(true);
+        AndroidPermissionsUsage.Instance.InitiatePermissionsUsage();
 
 
         // Resets physics to the 50 Hz step.
@@ -312,7 +313,6 @@ public class MainMenuManager : MonoBehaviour
 
     public void SetMMIconAdStatus(bool toSet)
     {
-        
-        
+        iconAdObj.SetActive(toSet);
     }
 }

@@ -87,15 +87,15 @@ public class MissionCompleteHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the label up in steps of multiplier every 0.05 s; an amount of 1200 with step 500
-    /// adds 1500, because the final step is not clamped. The label must hold an integer string.
+    /// Counts the label up in steps of multiplier every 0.05 s; the last step adds only what is
+    /// left, so 1200 with step 500 adds 500, 500, 200. The label must hold an integer string.
     /// </summary>
     IEnumerator AddCash(int amount, int multiplier)
     {
         for (int i = 0; i < amount; i += multiplier)
         {
             yield return new WaitForSeconds(0.05f);
-            cashTM.text = (int.Parse(cashTM.text) + multiplier).ToString();
+            cashTM.text = (int.Parse(cashTM.text) + Mathf.Min(multiplier, amount - i)).ToString();
             GameObject.FindGameObjectWithTag("GP_SoundManager").GetComponent<GamePlaySoundHandler>().PlayRandomCoinEffect();
         }
     }

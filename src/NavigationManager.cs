@@ -29,8 +29,7 @@ public class NavigationManager : MonoBehaviour
     {
         print("Working");
         Vector3 targetDir;
-        // passTargerts can reach targets.Length after the last pass, which would index out of
-        // range here.
+        // TargetPassDetector stops passTargerts at the last target.
         targetDir = playerTransform.InverseTransformPoint(targets[passTargerts].position);
         float angle = Mathf.Atan2(targetDir.x, targetDir.z) * Mathf.Rad2Deg;
 

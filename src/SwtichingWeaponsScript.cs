@@ -141,12 +141,6 @@ public class SwtichingWeaponsScript : MonoBehaviour
             btnAutoFire.SetActive(false);
 
         }
-        else
-        {
-            btnFocus.SetActive(true);
-            btnAutoFire.SetActive(true);
-
-        }
 
 
     }
@@ -176,10 +170,6 @@ public class SwtichingWeaponsScript : MonoBehaviour
 		if (PlayerPrefs.GetString ("weaponTwo") == "11GrenadeLauncherGun123") {
 			btnFocus.SetActive (false);
 			btnAutoFire.SetActive (false);
-
-		} else {
-			btnFocus.SetActive (true);
-			btnAutoFire.SetActive (true);
 
 		}
 

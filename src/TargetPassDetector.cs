@@ -25,7 +25,7 @@ public class TargetPassDetector : MonoBehaviour
             if (isNext == false)
             {
                 print("Trigger  " + gameObject.name);
-                if (NavigationManager.instance.passTargerts < NavigationManager.instance.targets.Length)
+                if (NavigationManager.instance.passTargerts < NavigationManager.instance.targets.Length - 1)
                 {
                     NavigationManager.instance.passTargerts += 1;
                     isNext = true;
