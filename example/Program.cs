@@ -68,6 +68,7 @@ public static class Program
 
         var menu = MainMenuManager.Instance;
         menu.BtnOnSoundClick();
+        Show($"sound {menu.btnSound.overrideSprite.name}, menu music muted {MMSoundHandler.Instance.source.mute}");
         menu.BtnOnSoundClick();
         menu.BtnOnAutoFireClick();
         menu.SensivityController(2);
@@ -107,7 +108,7 @@ public static class Program
             Run(0.1f);
             Show($"arrow {navigation.arrow.localEulerAngles.z:0} degrees, {navigation.disText.text} to go");
             player.transform.position = target.position;
-            if (target != null) target.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+            target.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         }
         Run(0.1f);
         Show($"at the last target: arrow {navigation.arrow.localEulerAngles.z:0} degrees, {navigation.disText.text} to go");

@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>A destroyed object leaves the scene at once, or after t seconds.</summary>
         public static void Destroy(Object obj, float t = 0)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            var go = obj as GameObject;
             if (t > 0) Engine.Schedule(null, t, () => Destroy(go));
             else if (go != null && !go.destroyed) go.Kill();
         }
@@ -124,7 +124,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal override bool Dead => gameObject.destroyed;
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
 

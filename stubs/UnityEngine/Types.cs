@@ -14,7 +14,6 @@ namespace UnityEngine
         internal N.Vector3 Num => new N.Vector3(x, y, z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.Num - b.Num);
         public static float Distance(Vector3 a, Vector3 b) => N.Vector3.Distance(a.Num, b.Num);
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
     public struct Quaternion
