@@ -15,14 +15,20 @@ public static class Program
 {
     static void Show(string what) => Console.WriteLine("> " + what);
 
-    static void Run(float seconds)
+    /// <summary>What the engine and the stand-ins print while the action runs.</summary>
+    public static string Printed(Action action)
     {
         var log = new StringWriter();
         TextWriter console = Console.Out;
         Console.SetOut(log);
-        try { Engine.Run(seconds); }
+        try { action(); }
         finally { Console.SetOut(console); }
-        foreach (var line in log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).GroupBy(l => l.TrimEnd()))
+        return log.ToString();
+    }
+
+    static void Run(float seconds)
+    {
+        foreach (var line in Printed(() => Engine.Run(seconds)).Split('\n', StringSplitOptions.RemoveEmptyEntries).GroupBy(l => l.TrimEnd()))
             Console.WriteLine(line.Count() > 1 ? $"  {line.Key} (x{line.Count()})" : "  " + line.Key);
     }
 

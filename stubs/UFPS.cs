@@ -47,7 +47,6 @@ public static class vp_LocalPlayer
 public class vp_FPInput : MonoBehaviour
 {
     public static vp_FPInput instance;
-    public float throwTime = 1;
 
     void Awake() { instance = this; }
 
@@ -56,7 +55,7 @@ public class vp_FPInput : MonoBehaviour
     IEnumerator Throw()
     {
         print("player throws a grenade");
-        yield return new WaitForSeconds(throwTime);
+        yield return new WaitForSeconds(1);
         GamePlaySoundHandler.Instance.TriggerThrowEffectGrenade();
         if (!GranadeController.instance.isAutoFire) GranadeController.instance.btnFire.SetActive(true);
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -62,14 +61,5 @@ public abstract class Game
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    /// <summary>What the engine and the stand-ins print while the action runs.</summary>
-    protected static string Printed(Action action)
-    {
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
+    protected static string Printed(Action action) => Program.Printed(action);
 }

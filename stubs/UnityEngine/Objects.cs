@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            (target as GameObject ?? (target as Component).gameObject).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         public static Object[] FindObjectsOfType(Type type)
@@ -55,7 +55,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; }
 
-        public GameObject(string name = "GameObject")
+        public GameObject(string name)
         {
             this.name = name;
             transform = AddComponent<Transform>();
@@ -231,10 +231,10 @@ namespace UnityEngine
             done.isDone = true;
         }
 
-        /// <summary>Runs frames for the given seconds.</summary>
-        public static void Run(float seconds, float step = 0.1f)
+        /// <summary>Runs frames of 0.1 s for the given seconds.</summary>
+        public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 1e-4f; t += step) Step(step);
+            for (float t = 0; t < seconds - 1e-4f; t += 0.1f) Step();
         }
 
         /// <summary>Empties the scene, the timers and the clock, for a new run.</summary>
