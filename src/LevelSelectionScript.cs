@@ -43,13 +43,13 @@ public class LevelSelectionScript : MonoBehaviour
 
     /// <summary>
     /// With progress N, buttons 0..N-1 open; progress 3 unlocks the first three levels. A progress
-    /// value above levelButtons.Length would index past the array.
+    /// value above levelButtons.Length opens every button.
     /// </summary>
     void SetUnLockingStatus(int envID)
     {
         if (envID == 1)
         {
-            int i = PlayerPrefs.GetInt("PoolEnvProgress");
+            int i = Mathf.Min(PlayerPrefs.GetInt("PoolEnvProgress"), levelButtons.Length);
             for (int z = 0; z < i; z++)
             {
                     levelButtons[z].GetComponent<Button>().interactable = true;
@@ -58,7 +58,7 @@ public class LevelSelectionScript : MonoBehaviour
         }
         else if (envID == 2)
         {
-            int i = PlayerPrefs.GetInt("TurrenEnvProgress");
+            int i = Mathf.Min(PlayerPrefs.GetInt("TurrenEnvProgress"), levelButtons.Length);
             for (int z = 0; z < i; z++)
             {
                 levelButtons[z].GetComponent<Button>().interactable = true;
@@ -67,7 +67,7 @@ public class LevelSelectionScript : MonoBehaviour
         }
         else if (envID == 3)
         {
-            int i = PlayerPrefs.GetInt("ForestEnvProgress");
+            int i = Mathf.Min(PlayerPrefs.GetInt("ForestEnvProgress"), levelButtons.Length);
             for (int z = 0; z < i; z++)
             {
                 levelButtons[z].GetComponent<Button>().interactable = true;

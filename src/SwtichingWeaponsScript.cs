@@ -183,7 +183,7 @@ public class SwtichingWeaponsScript : MonoBehaviour
     {
 		wID++;
 		// Only indexes 0–7 are used, so weaponsID and weaponIconArray need at least eight entries.
-		// Going past 7 clamps wID back to 7.
+		// Going past 7 steps wID back to the last unlocked weapon, the one still held.
 		if (wID <= 7) {
 			MemoryFunction ();
 			if (NextWeaponUnlockCheck) {
@@ -208,7 +208,7 @@ public class SwtichingWeaponsScript : MonoBehaviour
 				NWeapon ();
 			}
 		} else {
-			wID = 7;
+			do { wID--; MemoryFunction (); } while (!NextWeaponUnlockCheck);
 		}
 
 	}

@@ -54,9 +54,9 @@ public class LevelTests : Game
         switcher.NWeapon();
         Assert.Equal((4, "5AK47"), (switcher.wID, Wielded));
         switcher.NWeapon();
-        Assert.Equal((7, "5AK47"), (switcher.wID, Wielded));
-        switcher.PWeapon();
         Assert.Equal((4, "5AK47"), (switcher.wID, Wielded));
+        switcher.PWeapon();
+        Assert.Equal((2, "3Shotgun"), (switcher.wID, Wielded));
         switcher.PWeapon();
         switcher.PWeapon();
         switcher.PWeapon();
