@@ -94,16 +94,16 @@ public class GamePlaySoundHandler : MonoBehaviour
 
 
 
-	public void SetAllAudioSource (bool isActive){
+	public void SetAllAudioSource (bool isMute){
 
 		// FindObjectsOfType returns only sources on active objects. Sources created or enabled
-		// later keep their own mute state. isActive true means muted.
-		AudioSource[] source = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		// later keep their own mute state.
+		AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
-		for (int i = 0; i < source.Length; i++) 
+		for (int i = 0; i < sources.Length; i++) 
 		{
 
-			source[i].mute=isActive;
+			sources[i].mute=isMute;
 		}
 	}
 

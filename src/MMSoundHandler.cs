@@ -47,14 +47,14 @@ public class MMSoundHandler : MonoBehaviour
 
 
 
-	public void SetAllAudioSource (bool isActive){
+	public void SetAllAudioSource (bool isMute){
 
-		AudioSource[] source = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
-		for (int i = 0; i < source.Length; i++) 
+		for (int i = 0; i < sources.Length; i++) 
 		{
 
-			source[i].mute=isActive;
+			sources[i].mute=isMute;
 		}
 	}
 

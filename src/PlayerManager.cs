@@ -77,11 +77,11 @@ public class PlayerManager : MonoBehaviour
     {
         // Mutes rather than stops, so every source in the scene goes silent, including
         // inactive-by-volume music.
-        AudioSource[] tAS = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 
-        for (int i = 0; i < tAS.Length; i++)
+        for (int i = 0; i < sources.Length; i++)
         {
-            tAS[i].mute = true;
+            sources[i].mute = true;
         }
     }
 }
