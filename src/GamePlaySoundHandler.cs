@@ -98,7 +98,7 @@ public class GamePlaySoundHandler : MonoBehaviour
 
 		// FindObjectsOfType returns only sources on active objects. Sources created or enabled
 		// later keep their own mute state.
-		AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType<AudioSource>();
 
 		for (int i = 0; i < sources.Length; i++) 
 		{

@@ -63,7 +63,7 @@ public class LevelManagerScript : MonoBehaviour
     /// </summary>
     public void StopAllAudioSource()
     {
-        AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        AudioSource[] sources = FindObjectsOfType<AudioSource>();
 
         for (int i = 0; i < sources.Length; i++)
         {

@@ -49,7 +49,7 @@ public class MMSoundHandler : MonoBehaviour
 
 	public void SetAllAudioSource (bool isMute){
 
-		AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType<AudioSource>();
 
 		for (int i = 0; i < sources.Length; i++) 
 		{

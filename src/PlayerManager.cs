@@ -27,7 +27,7 @@ public class PlayerManager : MonoBehaviour
     void Awake()
     {
         damageHandler = GetComponent<vp_FPPlayerDamageHandler>();
-        PlayerEventHandler = (vp_FPPlayerEventHandler)FindObjectOfType(typeof(vp_FPPlayerEventHandler));
+        PlayerEventHandler = FindObjectOfType<vp_FPPlayerEventHandler>();
         Instance = this;
         m_Inventory = transform.GetComponent<vp_PlayerInventory>();
     }
@@ -77,7 +77,7 @@ public class PlayerManager : MonoBehaviour
     {
         // Mutes rather than stops, so every source in the scene goes silent, including
         // inactive-by-volume music.
-        AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+        AudioSource[] sources = FindObjectsOfType<AudioSource>();
 
         for (int i = 0; i < sources.Length; i++)
         {

@@ -43,6 +43,7 @@ namespace UnityEngine
             return result as Object[];
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
