@@ -190,14 +190,9 @@ public class MainMenuManager : MonoBehaviour
     /// </summary>
     public void GetClickLevelID(int levelID)
     {
-        bool canLoadLevel = false;
-        canLoadLevel = true;
         GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Start, "Env ID " + tempEnvID + " Level ID  " + levelID);
-        if (canLoadLevel)
-        {
-            UserStatsHolder.Instance.selectedLevelID = levelID;
-            BtnGamePlaySwitch(UserStatsHolder.Instance.selectedEnvID);
-        }
+        UserStatsHolder.Instance.selectedLevelID = levelID;
+        BtnGamePlaySwitch(UserStatsHolder.Instance.selectedEnvID);
     }
 
     public void OnEnvSelection(int ID)

@@ -7,7 +7,6 @@ public class ToGetActiveWeaponStatus : MonoBehaviour {
     static vp_FPPlayerEventHandler m_Player = null;
 
     public string activeWeaponName;
-    string currentWeapon;
 
 	// Use this for initialization
 	void Awake () {
@@ -21,7 +20,6 @@ public class ToGetActiveWeaponStatus : MonoBehaviour {
 	// Update is called once per frame
 	void Update ()
     {
-        currentWeapon = m_Player.CurrentWeaponName.Get();
-        activeWeaponName = currentWeapon;
+        activeWeaponName = m_Player.CurrentWeaponName.Get();
     }
 }
