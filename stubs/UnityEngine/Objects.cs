@@ -44,8 +44,7 @@ namespace UnityEngine
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
